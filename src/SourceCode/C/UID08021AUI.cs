@@ -227,6 +227,8 @@ namespace Ixlelin.UserPanel
 
       if (_UID08021AE.Exceptions.Count == 0)
       {
+        this.Trans.Commit();
+
         this._UID08021AV.Entity = _UID08021AE;
         this._UID08021AV.ZZVIEW_STATUS_CODE = this._UID08021AV.ZZEventStatus;
         this._UID08021AV.ZZVIEW_STAGEU_CODE = this._UID08021AV.ZZEventStage;

@@ -1,0 +1,9 @@
+namespace Ixlelin.Framework
+{
+  /// <summary>
+  /// A panel's captions.
+  /// </summary>
+  public class ZZCaptions
+  {
+  }
+}
