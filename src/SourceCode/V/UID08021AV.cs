@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Web;
-using System.Web.Configuration;
+using System.Configuration;
 using System.Web.UI;
 using Dot.StreamObject;
 using Ixlelin.Framework.UI;
@@ -43,7 +43,7 @@ namespace Ixlelin.UserPanel
       this.ZZLookup = Read("ZZLookup");
       this.ZZVIEW_STATUS_CODE = Read("ZZVIEW_STATUS_CODE");
       this.ZZVIEW_STAGEU_CODE = Read("ZZVIEW_STAGEU_CODE");
-      this.DbName = WebConfigurationManager.AppSettings["DbName"];
+      this.DbName = ConfigurationManager.AppSettings["DbName"];
       this.ZZLOGON_ID = objHttpContext.Session["ZZLOGON_ID"] as string ?? "";
       this.ZZPanels = new ZZPanels(objHttpContext.Session);
     }

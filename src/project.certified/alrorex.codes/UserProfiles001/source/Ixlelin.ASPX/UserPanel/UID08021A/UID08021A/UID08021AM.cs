@@ -621,6 +621,7 @@ namespace Ixlelin.UserPanel
             objRetrieveEntity = new CriteriaRetrieve(typeof(ADJHDTMEntity));
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("ADJ_NO", _Entity.ADJ_NO);
+            _DataPermission.TABLE_NAME = "ADJHDTM";
             _DataPermission.UpdateCondition(objCondition); //data.datauth
             EntityObject objTempEntity = this.Trans.RetrieveEntity(objRetrieveEntity);
             if (objTempEntity != null)
