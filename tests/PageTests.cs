@@ -66,6 +66,9 @@ namespace Ixlelin.Tests
       Assert.Equal("ADJ000002", AdjNo(p.Run("ZZEventArgs=RETRIEVE|PICKUP&ZZEventOpts=" + cKey)));
       p.Run("ZZEventArgs=RETRIEVE|GOTO&ADJ_NO=ADJ000003");
       Assert.Equal("ADJ000003", AdjNo(p.Run("ZZEventArgs=RETRIEVE|ACTIVETAB")));
+      Assert.Equal("UID08021A:Error", Page.Exceptions(p.Run("ZZEventArgs=RETRIEVE|PICKUP&ZZEventOpts=abc")));
+      p.Run("ZZEventArgs=RETRIEVE|LOOKUP&ZZLookup=ADJ000002");
+      Assert.Contains("<option value=\"\" selected>", p.Run("ZZEventArgs=RETRIEVE|ACTIVETAB"));
     }
 
     [Fact]
@@ -89,8 +92,8 @@ namespace Ixlelin.Tests
     public void UpdateChangesAField()
     {
       Page p = new Page(Page.Rights + Page.Headers);
-      p.Run("ZZEventArgs=UPDATE&ADJ_NO=ADJ000001&TRANS_CODE=AI&ODTP_STATUS=Draft&ADJ_ODTP_RMKS=counted" + Page.Fields);
-      Assert.Equal("counted alice", Page.Sql("SELECT ADJ_ODTP_RMKS || ' ' || ZCHG_USER FROM ADJHDTM WHERE ADJ_NO = 'ADJ000001'"));
+      p.Run("ZZEventArgs=UPDATE&ADJ_NO=ADJ000001&TRANS_CODE=AI&ODTP_STATUS=C&ADJ_ODTP_RMKS=counted" + Page.Fields);
+      Assert.Equal("counted alice Draft", Page.Sql("SELECT ADJ_ODTP_RMKS || ' ' || ZCHG_USER || ' ' || ODTP_STATUS FROM ADJHDTM WHERE ADJ_NO = 'ADJ000001'"));
     }
 
     [Fact]
@@ -106,8 +109,9 @@ namespace Ixlelin.Tests
     public void PostSetsStatusCAndWritesOneMovementPerLineBySign()
     {
       Page p = new Page(Page.Rights + Page.Headers);
-      Assert.Equal("", Page.Exceptions(p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000001&TRANS_CODE=AI" + Page.Fields)));
-      p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000002&TRANS_CODE=AO" + Page.Fields);
+      string cPage = p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000001&TRANS_CODE=AI&ODTP_STATUS=Draft" + Page.Fields);
+      Assert.Equal(" C", Page.Exceptions(cPage) + " " + Page.Field(cPage, "ODTP_STATUS"));
+      p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000002&TRANS_CODE=AI" + Page.Fields);
       Assert.Equal("C C", Page.Sql("SELECT group_concat(ODTP_STATUS, ' ') FROM ADJHDTM WHERE ADJ_NO < 'ADJ000003'"));
       Assert.Equal("ADJ000001/001 ITEM-A I 5,ADJ000001/002 ITEM-B I 3,ADJ000002/001 ITEM-A O 2",
         Page.Sql("SELECT group_concat(BAT_NO || '/' || BAT_DT || ' ' || ITEM_NO || ' ' || TRANS_IO_CODE || ' ' || TRANS_QTY) FROM TRANTBM"));
@@ -137,6 +141,7 @@ namespace Ixlelin.Tests
       Assert.Equal("UID08021A:NotAddnewRight", Page.Exceptions(p.Run("ZZEventArgs=ADDNEW&TRANS_CODE=AI" + Page.Fields)));
       Assert.Equal("UID08021A:NotUpdateRight", Page.Exceptions(p.Run("ZZEventArgs=UPDATE&ADJ_NO=ADJ000001&TRANS_CODE=AI" + Page.Fields)));
       Assert.Equal("UID08021A:NotDeleteRight", Page.Exceptions(p.Run("ZZEventArgs=DELETE&ADJ_NO=ADJ000001")));
+      Assert.Equal("UID08021A:NotUpdateRight", Page.Exceptions(p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000001")));
       Assert.Equal(3L, Page.Sql("SELECT COUNT(*) FROM ADJHDTM"));
     }
 
@@ -171,6 +176,7 @@ namespace Ixlelin.Tests
       Assert.Equal("ADJ000003", AdjNo(p.Run("ZZEventArgs=RETRIEVE|NEXT&ADJ_NO=ADJ000001")));
       Assert.Equal("", Page.Field(p.Run("ZZEventArgs=RETRIEVE|GOTO&ADJ_NO=ADJ000002"), "REFX_NO"));
       Assert.Equal("ADJ_NO:DataNotFd", Page.Exceptions(p.Run("ZZEventArgs=UPDATE&ADJ_NO=ADJ000002&TRANS_CODE=AO" + Page.Fields)));
+      Assert.Equal("ADJ_NO:DataNotFd", Page.Exceptions(p.Run("ZZEventArgs=USERDEF|POSTED&ADJ_NO=ADJ000002")));
     }
   }
 }

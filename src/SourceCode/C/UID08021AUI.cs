@@ -70,7 +70,7 @@ namespace Ixlelin.UserPanel
           this._XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ADJ_NO";
 
           this._UID08021AV.ZZPanels["UID08021A", "lookup"] = this._UID08021AV.ZZLookup;
-          this._UID08021AV.ZZPanels["UID08021A", "column"] = this._UID08021AV.ZZLookup;
+          this._UID08021AV.ZZPanels["UID08021A", "column"] = this._UID08021AV.ZZWebOption;
         }
       }
       else if (cDefined_Code == "PICKUP")
@@ -275,6 +275,8 @@ namespace Ixlelin.UserPanel
       }
       catch (Exception Ex)
       {
+        this._UID08021AV.Exceptions.Add(new LogisticException("UID08021A", "Error", Ex.Message));
+
         ZZTrace.Error(ZFILE_NAME, Ex);
 
         try

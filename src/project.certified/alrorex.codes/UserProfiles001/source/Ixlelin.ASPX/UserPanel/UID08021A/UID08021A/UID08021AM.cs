@@ -634,7 +634,7 @@ namespace Ixlelin.UserPanel
 
                     objHeaderEntity.ADJ_NO = _Entity.ADJ_NO;
                     objHeaderEntity.COMP_CODE = _Entity.COMP_CODE;
-                    objHeaderEntity.ODTP_STATUS = _Entity.ODTP_STATUS;
+                    _Entity.ODTP_STATUS = objHeaderEntity.ODTP_STATUS;
                     objHeaderEntity.TRANS_CODE = _Entity.TRANS_CODE;
                     objHeaderEntity.WH_CODE = _Entity.WH_CODE;
                     objHeaderEntity.TRANS_DATE = _Entity.TRANS_DATE;
@@ -742,6 +742,11 @@ namespace Ixlelin.UserPanel
 
         public UID08021AE UserDefine(XEventArgs cMethod, UID08021AE _Entity)
         {
+            if (!_DocsPermission.AccessRight("UID08021A", base.ZZLOGON_ID, "UPDATE"))
+            {
+                _Entity.Exceptions.Add(new LogisticException("UID08021A", "NotUpdateRight", ""));
+                return _Entity;
+            }
             if (_Entity.ADJ_NO == "")
             {
                 throw new LogisticException("ADJ_NO", "DataMiss", "");
@@ -751,6 +756,8 @@ namespace Ixlelin.UserPanel
             objRetrieve.Top = 1;
             Condition objCondition = objRetrieve.NewCondition();
             objCondition.Equals("ADJ_NO", _Entity.ADJ_NO);
+            _DataPermission.TABLE_NAME = "ADJHDTM";
+            _DataPermission.UpdateCondition(objCondition); //data.datauth
             List<EntityObject> objEntityContainer = this.Trans.RetrieveEntitys(objRetrieve);
 
 
@@ -766,6 +773,7 @@ namespace Ixlelin.UserPanel
 
             objHeader.ODTP_STATUS = "C";
             this.Trans.SaveChanges(objHeader);
+            _Entity.ODTP_STATUS = objHeader.ODTP_STATUS;
 
 
 
@@ -790,7 +798,7 @@ namespace Ixlelin.UserPanel
 
                 CriteriaRetrieve objRetrieve1 = new CriteriaRetrieve(typeof(TRANCDMEntity));
                 objCondition = objRetrieve1.NewCondition();
-                objCondition.Equals("TRANS_CODE", _Entity.TRANS_CODE);
+                objCondition.Equals("TRANS_CODE", objHeader.TRANS_CODE);
 
                 EntityObject objTransEntity = this.Trans.RetrieveEntity(objRetrieve1);
 
@@ -802,7 +810,7 @@ namespace Ixlelin.UserPanel
                 }
                 else
                 {
-                    throw new LogisticException("TRANS_CODE", "DataNotFd", _Entity.TRANS_CODE);
+                    throw new LogisticException("TRANS_CODE", "DataNotFd", objHeader.TRANS_CODE);
                 }
 
                 ZZTRANTBM objTransaction = new ZZTRANTBM();
