@@ -303,7 +303,6 @@ namespace Ixlelin.UserPanel
       this._UID08021AV.OnInit(objHttpContext);
 
       this.DbName = this._UID08021AV.DbName;
-      this.DbName = this._UID08021AV.DbName;
       this.ZZEventArgs = this._UID08021AV.ZZEventArgs;
       this.ZZVIEW_STATUS_CODE = this._UID08021AV.ZZVIEW_STATUS_CODE;
 
