@@ -295,7 +295,7 @@ namespace Ixlelin.UserPanel
             objSQL.ZZLiveBlock = this.ZZLiveBlock;
             objSQL.Restrict = objEventArgs.Top + 1;
             objSQL.Process("QID08021A");
-            ZZQLite objZZQLite = objSQL.oZZQLite; ;
+            ZZQLite objZZQLite = objSQL.oZZQLite;
 
             objZZQLite.AddXWhereClause("", objEventArgs.Data["T1"], objEventArgs.Data["V1"]);
             objZZQLite.AddXWhereClause("", objEventArgs.Data["T2"], objEventArgs.Data["V2"]);
@@ -424,7 +424,7 @@ namespace Ixlelin.UserPanel
                     ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
                     ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
 
-                    fieldName = objEventArgs.Data["LOOKUP_COLUMN_NAME"]; ;
+                    fieldName = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
                     fieldValue = objEventArgs.Data["LOOKUP_DATA"];
                     fieldName = fieldName + ';';
                     string[] fieldNames = fieldName.Split(';');
