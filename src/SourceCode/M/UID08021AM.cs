@@ -310,13 +310,11 @@ namespace Ixlelin.UserPanel
             objRows.Open();
             Wxf objWxf = new Wxf();
             objWxf.XDeclareStart();
-            AttributeMapping objMapping;
             ZZCOLUMN oZZCOLUMN = new ZZCOLUMN();
             oZZCOLUMN.Trans = this.Trans;
 
-            foreach (AttributeMapping am in objZZQLite.AttributeMappings)
+            foreach (AttributeMapping objMapping in objZZQLite.AttributeMappings)
             {
-                objMapping = am;
                 objWxf.XDeclare(objMapping);
             }
             objWxf.XDeclareFinal();
@@ -331,9 +329,8 @@ namespace Ixlelin.UserPanel
                 strPkData = string.Empty;
                 objWxf.AddNew();
                 i = 0;
-                foreach (AttributeMapping am in objZZQLite.AttributeMappings)
+                foreach (AttributeMapping objMapping in objZZQLite.AttributeMappings)
                 {
-                    objMapping = am;
                     objData = objRows[i];
                     objWxf[objMapping.Name] = objData;
                     oZZCOLUMN.getDefault(objMapping.TableName, objMapping.ColumnName);
