@@ -793,11 +793,11 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Debug(ZFILE_NAME, objDetail.ADJ_DT);
 
 
-                CriteriaRetrieve objRetrieve1 = new CriteriaRetrieve(typeof(TRANCDMEntity));
-                objCondition = objRetrieve1.NewCondition();
+                CriteriaRetrieve objRetrieveTransactionCode = new CriteriaRetrieve(typeof(TRANCDMEntity));
+                objCondition = objRetrieveTransactionCode.NewCondition();
                 objCondition.Equals("TRANS_CODE", objHeader.TRANS_CODE);
 
-                EntityObject objTransEntity = this.Trans.RetrieveEntity(objRetrieve1);
+                EntityObject objTransEntity = this.Trans.RetrieveEntity(objRetrieveTransactionCode);
 
                 TRANCDMEntity objTransactionCode;
 
